@@ -140,12 +140,11 @@ namespace Sellerix.JqGrid.Rcl.Extensions
                 case WhereOperation.DoesNotEndWith:
                     condition = Expression.Not(GetConditionWithStringMethod(body, "EndsWith", value));
                     break;
-                // IsNull and IsNotNull compare with the converted value, not with null.
                 case WhereOperation.IsNull:
-                    condition = Expression.Equal(body, constantValue);
+                    condition = Expression.Equal(body, Expression.Constant(null, body.Type));
                     break;
                 case WhereOperation.IsNotNull:
-                    condition = Expression.NotEqual(body, constantValue);
+                    condition = Expression.NotEqual(body, Expression.Constant(null, body.Type));
                     break;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(operation), operation, null);

@@ -25,7 +25,7 @@ public class GridModelBinder : IModelBinder
         GridSettings gridSettings = new GridSettings();
 
         // Any parse failure (non-numeric page, missing or oversized rows, malformed filters JSON)
-        // lands in the catch, which resets paging, sort and filter. IsSearch and SortColumn keep
+        // lands in the catch, which resets paging, sort, search and filter. SortColumn keeps
         // whatever was set before the failure.
         try
         {
@@ -74,7 +74,7 @@ public class GridModelBinder : IModelBinder
             gridSettings.Page = 1;
             gridSettings.SortOrder = ListSortDirection.Ascending;
             gridSettings.Where = null;
-            gridSettings.Page = 1;
+            gridSettings.IsSearch = false;
             gridSettings.RowsPerPage = 30;
         }
 
