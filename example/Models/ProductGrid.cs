@@ -32,7 +32,21 @@ public class ProductGrid : IJqWebGrid
         new JqWebGridColumn("Name", "Name", "Name", new SearchOptions(TextOperations), "text", null, editable: true),
         new JqWebGridColumn("Price", "Price", "Price", new SearchOptions(NumberOperations), "number", null, editable: true),
         new JqWebGridColumn("Status", "Status", "Status", new SearchOptions(["eq"], ":All;Active:Active;Discontinued:Discontinued"), "text", null,
-            editable: true, editType: "select", editOptions: new EditOptions { Value = "Active:Active;Discontinued:Discontinued" }, stype: "select")
+            editable: true, editType: "select", editOptions: new EditOptions { Value = "Active:Active;Discontinued:Discontinued" }, stype: "select"),
+        new JqWebGridColumn("Notes", "Notes", "Notes", new SearchOptions(TextOperations), "text", null, editable: true, editType: "custom",
+            editOptions: new EditOptions { CustomElement = "CustomTypes.stringElement", CustomValue = "CustomTypes.stringValue", OtherOptions = new EditOptionsOtherOptionsForString { Multiline = true } }),
+        new JqWebGridColumn("Tags", "Tags", "Tags", null, null, null, editable: true, editType: "custom", sortable: false, formatter: "customArray", search: false,
+            editOptions: new EditOptions
+            {
+                CustomElement = "CustomTypes.arrayElement", CustomValue = "CustomTypes.arrayValue",
+                OtherOptions = new EditOptionsOtherOptionsForArrray { InnerType = "text", InnerTypeOptions = new JqWebGridColumnSimpleOptions(), CanAdd = true, CanDelete = true, Separator = ", " }
+            }),
+        new JqWebGridColumn("Attributes", "Attributes", "Attributes", null, null, null, editable: true, editType: "custom", sortable: false, formatter: "customDictionary", search: false,
+            editOptions: new EditOptions
+            {
+                CustomElement = "CustomTypes.dictionaryElement", CustomValue = "CustomTypes.dictionaryValue",
+                OtherOptions = new EditOptionsOtherOptionsForDictionary { KeyType = "text", ValueType = "text", CanAdd = true, CanDelete = true, Separator = "; " }
+            })
     ];
 
     public string ActionFormat { get; set; }

@@ -22,7 +22,7 @@ public class ExampleTests(WebApplicationFactory<Program> factory) : IClassFixtur
         var json = await GetData("_search=true&page=2&rows=1&sidx=Price&sord=asc",
             """{"groupOp":"AND","rules":[{"field":"Status","op":"eq","data":"Active"},{"field":"Price","op":"ge","data":"1"}]}""");
 
-        Assert.Equal("""{"rows":[{"id":4,"name":"Stapler","price":12,"status":"Active"}],"total":2,"page":2,"records":2}""", json);
+        Assert.Equal("""{"rows":[{"id":4,"name":"Stapler","price":12,"status":"Active","notes":"","tags":[],"attributes":{}}],"total":2,"page":2,"records":2}""", json);
     }
 
     [Fact]

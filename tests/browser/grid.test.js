@@ -84,3 +84,26 @@ test('a column widens to fit a long value', async () => {
     assert.ok(fits, 'every value fits its column');
     assert.ok(idWidth < 120, `the Id column stays narrow (${idWidth}px)`);
 });
+
+test('the edit form shows and saves the string, array and dictionary editors', async () => {
+    await page.click('#products tr[id="1"] td');
+    await page.click('#edit_products');
+    const form = '#FrmGrid_products';
+    assert.strictEqual(await page.inputValue(`${form} textarea#notes`), 'Soft\nHB');
+    assert.deepStrictEqual(await page.$$eval(`${form} #tags input`, inputs => inputs.map(input => input.value)), ['wood', 'office']);
+    assert.deepStrictEqual(await page.$$eval(`${form} #attributes input`, inputs => inputs.map(input => input.value)), ['color', 'yellow']);
+
+    await page.fill(`${form} textarea#notes`, 'Soft\nHB\nround');
+    await page.fill(`${form} #tags .jqgrid-collection-entry:nth-child(2) input`, 'school');
+    await page.click(`${form} #attributes button[title="Add"]`);
+    await page.fill(`${form} #attributes .jqgrid-collection-entry:nth-child(2) input:first-child`, 'size');
+    await page.fill(`${form} #attributes .jqgrid-collection-entry:nth-child(2) input:nth-child(2)`, 'long');
+    await page.click('#sData');
+    assert.strictEqual((await cellTexts('tags'))[0], 'wood, school');
+    assert.strictEqual((await cellTexts('attributes'))[0], 'color: yellow; size: long');
+    await page.click('#cData');
+
+    await Promise.all([page.waitForResponse(response => response.url().includes('/Home/Data')), page.click('#save_products_0')]);
+    const pencil = (await (await fetch(url + '/Home/All')).json()).rows[0];
+    assert.deepStrictEqual([pencil.notes, pencil.tags, pencil.attributes], ['Soft\nHB\nround', ['wood', 'school'], { color: 'yellow', size: 'long' }]);
+});

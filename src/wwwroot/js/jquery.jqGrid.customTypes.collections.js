@@ -1,0 +1,135 @@
+// Custom edit types for collections, built from CustomTypes' simple elements: the custom_element
+// and custom_value pair for an array (CustomTypes.arrayElement, CustomTypes.arrayValue) and for a
+// dictionary (CustomTypes.dictionaryElement, CustomTypes.dictionaryValue), and the formatters
+// customArray and customDictionary, which show a collection in its cell joined by the separator.
+(function ($) {
+    "use strict";
+
+    function otherOptions(options) {
+        return (options && options.other_options) || {};
+    }
+
+    // A list of entries, one line each: an entry's elements, a remove control where canDelete, and
+    // an add control below where canAdd. newEntry(value) makes the elements of one entry; the
+    // list's fill(values) replaces the entries.
+    function collectionElement(other, newEntry) {
+        var $list = $("<div>").addClass("jqgrid-collection"),
+            $entries = $("<div>").appendTo($list);
+
+        function addEntry(value) {
+            var $entry = $("<div>").addClass("jqgrid-collection-entry").append(newEntry(value)).appendTo($entries);
+            if (other.canDelete) {
+                $("<button type='button'>").text("-").attr("title", "Remove").on("click", function () { $entry.remove(); }).appendTo($entry);
+            }
+        }
+
+        if (other.canAdd) {
+            $("<button type='button'>").text("+").attr("title", "Add").on("click", function () { addEntry(); }).appendTo($list);
+        }
+        return $list.data("fill", function (values) {
+            $entries.empty();
+            $.each(values || [], function (i, value) { addEntry(value); });
+        });
+    }
+
+    // The elements of each entry, in order.
+    function entries($list) {
+        return $list.find(".jqgrid-collection-entry").map(function () { return [$(this).children(":not(button)").get()]; }).get();
+    }
+
+    function setOrGet($list, operation, value, values, read) {
+        if (operation === "set") {
+            $list.data("fill")(values(value));
+        }
+        return read();
+    }
+
+    // jqGrid passes the formatted cell's unformat value: the collection, or "" for none.
+    function arrayItems(value) {
+        return Array.isArray(value) ? value : [];
+    }
+
+    function dictionaryPairs(value) {
+        return $.map(value && typeof value === "object" ? value : {}, function (item, key) { return [[key, item]]; });
+    }
+
+    $.extend(CustomTypes, {
+        // An array: one element per item, from other_options.innerType and innerTypeOptions.
+        arrayElement: function (value, options) {
+            var grid = this, other = otherOptions(options), typeOptions = other.innerTypeOptions || {};
+            var $list = collectionElement(other, function (item) {
+                return CustomTypes.createElement(grid, other.innerType || typeOptions.edittype, typeOptions.editoptions, item);
+            });
+            $list.data("fill")(arrayItems(value));
+            return $list;
+        },
+
+        arrayValue: function ($list, operation, value) {
+            var grid = this, other = otherOptions($(grid).jqGrid("getColProp", $list.attr("name")).editoptions), typeOptions = other.innerTypeOptions || {};
+            return setOrGet($list, operation, value, arrayItems, function () {
+                return $.map(entries($list), function (elements) {
+                    return [CustomTypes.elementValue(grid, $(elements[0]), other.innerType || typeOptions.edittype, typeOptions.editoptions)];
+                });
+            });
+        },
+
+        // A dictionary: a key element and a value element per pair, from other_options.keyType and
+        // keyOptions, valueType and valueOptions.
+        dictionaryElement: function (value, options) {
+            var grid = this, other = otherOptions(options), keyOptions = other.keyOptions || {}, valueOptions = other.valueOptions || {};
+            var $list = collectionElement(other, function (pair) {
+                pair = pair || [];
+                return [
+                    CustomTypes.createElement(grid, other.keyType || keyOptions.edittype, keyOptions.editoptions, pair[0])[0],
+                    CustomTypes.createElement(grid, other.valueType || valueOptions.edittype, valueOptions.editoptions, pair[1])[0]
+                ];
+            });
+            $list.data("fill")(dictionaryPairs(value));
+            return $list;
+        },
+
+        dictionaryValue: function ($list, operation, value) {
+            var grid = this, other = otherOptions($(grid).jqGrid("getColProp", $list.attr("name")).editoptions),
+                keyOptions = other.keyOptions || {}, valueOptions = other.valueOptions || {};
+            return setOrGet($list, operation, value, dictionaryPairs, function () {
+                var dictionary = {};
+                $.each(entries($list), function (i, elements) {
+                    dictionary[CustomTypes.elementValue(grid, $(elements[0]), other.keyType || keyOptions.edittype, keyOptions.editoptions)] =
+                        CustomTypes.elementValue(grid, $(elements[1]), other.valueType || valueOptions.edittype, valueOptions.editoptions);
+                });
+                return dictionary;
+            });
+        }
+    });
+
+    // The cell shows the joined text and keeps the collection itself for its unformat.
+    function collectionCell(collection, text) {
+        return collection == null ? "" : $("<span>").attr("data-value", JSON.stringify(collection)).text(text)[0].outerHTML;
+    }
+
+    function unformatCollection(text, options, cell) {
+        var json = $(cell).children("span").attr("data-value"),
+            collection = json ? JSON.parse(json) : "";
+        // jqGrid's forms take a value of length 1 for a one-character string and call its
+        // charCodeAt; a one-item array answers that call, and JSON leaves the answer out.
+        if (Array.isArray(collection)) {
+            collection.charCodeAt = function () { return NaN; };
+        }
+        return collection;
+    }
+
+    function separator(options) {
+        var other = otherOptions(options.colModel.editoptions);
+        return other.separator == null ? ", " : other.separator;
+    }
+
+    $.fn.fmatter.customArray = function (cellval, options) {
+        return collectionCell(cellval, arrayItems(cellval).join(separator(options)));
+    };
+    $.fn.fmatter.customArray.unformat = unformatCollection;
+
+    $.fn.fmatter.customDictionary = function (cellval, options) {
+        return collectionCell(cellval, $.map(dictionaryPairs(cellval), function (pair) { return pair[0] + ": " + pair[1]; }).join(separator(options)));
+    };
+    $.fn.fmatter.customDictionary.unformat = unformatCollection;
+})(jQuery);
