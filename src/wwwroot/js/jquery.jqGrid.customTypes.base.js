@@ -6,15 +6,17 @@ var CustomTypes = (function ($) {
 
     return {
         // An element of a jqGrid edittype ("text", "textarea", "select", "checkbox", "custom"...)
-        // holding value, built by jqGrid's createEl with editoptions; grid is the grid's element.
-        createElement: function (grid, edittype, editoptions, value) {
-            return $($.jgrid.createEl.call(grid, edittype || "text", $.extend({}, editoptions), value == null ? "" : value, true));
+        // holding value, built by jqGrid's createEl: the edittype is type, else typeOptions.edittype,
+        // else "text", with typeOptions.editoptions; grid is the grid's element.
+        createElement: function (grid, type, typeOptions, value) {
+            var edittype = type || (typeOptions && typeOptions.edittype) || "text";
+            return $($.jgrid.createEl.call(grid, edittype, $.extend({}, typeOptions && typeOptions.editoptions), value == null ? "" : value, true));
         },
 
-        // The value of an element that createElement built.
-        elementValue: function (grid, $element, edittype, editoptions) {
-            if (edittype === "custom") {
-                return editoptions.custom_value.call(grid, $element.find(".customelement").addBack(".customelement"), "get");
+        // The value of an element that createElement built with the same type and typeOptions.
+        elementValue: function (grid, $element, type, typeOptions) {
+            if ((type || (typeOptions && typeOptions.edittype)) === "custom") {
+                return typeOptions.editoptions.custom_value.call(grid, $element.find(".customelement").addBack(".customelement"), "get");
             }
             if ($element.is(":checkbox")) {
                 return $element.is(":checked") ? $element.val() : $element.attr("offval");
@@ -25,7 +27,7 @@ var CustomTypes = (function ($) {
         // A string: a textarea where other_options.multiline, else a text input.
         stringElement: function (value, options) {
             var multiline = options.other_options && options.other_options.multiline;
-            return CustomTypes.createElement(this, multiline ? "textarea" : "text", {}, value);
+            return CustomTypes.createElement(this, multiline ? "textarea" : "text", null, value);
         },
 
         stringValue: function ($element, operation, value) {

@@ -10,14 +10,14 @@
     }
 
     // A list of entries, one line each: an entry's elements, a remove control where canDelete, and
-    // an add control below where canAdd. newEntry(value) makes the elements of one entry; the
-    // list's fill(values) replaces the entries.
-    function collectionElement(other, newEntry) {
+    // an add control below where canAdd. newEntry(entry) makes the elements of one entry,
+    // toEntries(value) the entries of a value, and read(elements of each entry) the value back.
+    function collectionElement(other, value, newEntry, toEntries, read) {
         var $list = $("<div>").addClass("jqgrid-collection"),
             $entries = $("<div>").appendTo($list);
 
-        function addEntry(value) {
-            var $entry = $("<div>").addClass("jqgrid-collection-entry").append(newEntry(value)).appendTo($entries);
+        function addEntry(entry) {
+            var $entry = $("<div>").addClass("jqgrid-collection-entry").append(newEntry(entry)).appendTo($entries);
             if (other.canDelete) {
                 $("<button type='button'>").text("-").attr("title", "Remove").on("click", function () { $entry.remove(); }).appendTo($entry);
             }
@@ -26,22 +26,22 @@
         if (other.canAdd) {
             $("<button type='button'>").text("+").attr("title", "Add").on("click", function () { addEntry(); }).appendTo($list);
         }
-        return $list.data("fill", function (values) {
+        $list.data("fill", function (newValue) {
             $entries.empty();
-            $.each(values || [], function (i, value) { addEntry(value); });
+            $.each(toEntries(newValue), function (i, entry) { addEntry(entry); });
+        }).data("read", function () {
+            return read($entries.children().map(function () { return [$(this).children(":not(button)").get()]; }).get());
         });
+        $list.data("fill")(value);
+        return $list;
     }
 
-    // The elements of each entry, in order.
-    function entries($list) {
-        return $list.find(".jqgrid-collection-entry").map(function () { return [$(this).children(":not(button)").get()]; }).get();
-    }
-
-    function setOrGet($list, operation, value, values, read) {
+    // The custom_value of both collections.
+    function collectionValue($list, operation, value) {
         if (operation === "set") {
-            $list.data("fill")(values(value));
+            $list.data("fill")(value);
         }
-        return read();
+        return $list.data("read")();
     }
 
     // jqGrid passes the formatted cell's unformat value: the collection, or "" for none.
@@ -56,50 +56,39 @@
     $.extend(CustomTypes, {
         // An array: one element per item, from other_options.innerType and innerTypeOptions.
         arrayElement: function (value, options) {
-            var grid = this, other = otherOptions(options), typeOptions = other.innerTypeOptions || {};
-            var $list = collectionElement(other, function (item) {
-                return CustomTypes.createElement(grid, other.innerType || typeOptions.edittype, typeOptions.editoptions, item);
-            });
-            $list.data("fill")(arrayItems(value));
-            return $list;
-        },
-
-        arrayValue: function ($list, operation, value) {
-            var grid = this, other = otherOptions($(grid).jqGrid("getColProp", $list.attr("name")).editoptions), typeOptions = other.innerTypeOptions || {};
-            return setOrGet($list, operation, value, arrayItems, function () {
-                return $.map(entries($list), function (elements) {
-                    return [CustomTypes.elementValue(grid, $(elements[0]), other.innerType || typeOptions.edittype, typeOptions.editoptions)];
+            var grid = this, other = otherOptions(options);
+            return collectionElement(other, value, function (item) {
+                return CustomTypes.createElement(grid, other.innerType, other.innerTypeOptions, item);
+            }, arrayItems, function (entries) {
+                return $.map(entries, function (elements) {
+                    return [CustomTypes.elementValue(grid, $(elements[0]), other.innerType, other.innerTypeOptions)];
                 });
             });
         },
+
+        arrayValue: collectionValue,
 
         // A dictionary: a key element and a value element per pair, from other_options.keyType and
         // keyOptions, valueType and valueOptions.
         dictionaryElement: function (value, options) {
-            var grid = this, other = otherOptions(options), keyOptions = other.keyOptions || {}, valueOptions = other.valueOptions || {};
-            var $list = collectionElement(other, function (pair) {
+            var grid = this, other = otherOptions(options);
+            return collectionElement(other, value, function (pair) {
                 pair = pair || [];
                 return [
-                    CustomTypes.createElement(grid, other.keyType || keyOptions.edittype, keyOptions.editoptions, pair[0])[0],
-                    CustomTypes.createElement(grid, other.valueType || valueOptions.edittype, valueOptions.editoptions, pair[1])[0]
+                    CustomTypes.createElement(grid, other.keyType, other.keyOptions, pair[0])[0],
+                    CustomTypes.createElement(grid, other.valueType, other.valueOptions, pair[1])[0]
                 ];
-            });
-            $list.data("fill")(dictionaryPairs(value));
-            return $list;
-        },
-
-        dictionaryValue: function ($list, operation, value) {
-            var grid = this, other = otherOptions($(grid).jqGrid("getColProp", $list.attr("name")).editoptions),
-                keyOptions = other.keyOptions || {}, valueOptions = other.valueOptions || {};
-            return setOrGet($list, operation, value, dictionaryPairs, function () {
+            }, dictionaryPairs, function (entries) {
                 var dictionary = {};
-                $.each(entries($list), function (i, elements) {
-                    dictionary[CustomTypes.elementValue(grid, $(elements[0]), other.keyType || keyOptions.edittype, keyOptions.editoptions)] =
-                        CustomTypes.elementValue(grid, $(elements[1]), other.valueType || valueOptions.edittype, valueOptions.editoptions);
+                $.each(entries, function (i, elements) {
+                    dictionary[CustomTypes.elementValue(grid, $(elements[0]), other.keyType, other.keyOptions)] =
+                        CustomTypes.elementValue(grid, $(elements[1]), other.valueType, other.valueOptions);
                 });
                 return dictionary;
             });
-        }
+        },
+
+        dictionaryValue: collectionValue
     });
 
     // The cell shows the joined text and keeps the collection itself for its unformat.
