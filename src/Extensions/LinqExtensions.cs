@@ -94,10 +94,12 @@ namespace Sellerix.JqGrid.Rcl.Extensions
             // For using nested columns (column lay in nested object)
             var body = typeProperties.Aggregate<string, MemberExpression>(null, (current, property) => Expression.Property((Expression)current ?? typeParams[0], property));
 
-            // The value is converted to the member type before any comparison, so a string like
-            // "5" compares with an int member. Enums are parsed by name or number, and a value
-            // that cannot convert throws here, even for string operations.
-            var constantValue = Expression.Constant(body.Type.IsEnum ? Enum.Parse(body.Type, value.ToString()) : Convert.ChangeType(value, body.Type));
+            // The value is converted to the member type, or to the type under a nullable member,
+            // before any comparison, so a string like "5" compares with an int or int? member.
+            // Enums are parsed by name or number. The null operations take no value; for the
+            // others a value that cannot convert throws here, even for string operations.
+            var valueType = Nullable.GetUnderlyingType(body.Type) ?? body.Type;
+            var constantValue = operation is WhereOperation.IsNull or WhereOperation.IsNotNull ? null : Expression.Constant(valueType.IsEnum ? Enum.Parse(valueType, value.ToString()) : Convert.ChangeType(value, valueType), body.Type);
             Expression condition;
 
             switch (operation)
@@ -141,10 +143,10 @@ namespace Sellerix.JqGrid.Rcl.Extensions
                     condition = Expression.Not(GetConditionWithStringMethod(body, "EndsWith", value));
                     break;
                 case WhereOperation.IsNull:
-                    condition = Expression.Equal(body, Expression.Constant(null, body.Type));
+                    condition = Expression.Equal(Expression.Convert(body, typeof(object)), Expression.Constant(null));
                     break;
                 case WhereOperation.IsNotNull:
-                    condition = Expression.NotEqual(body, Expression.Constant(null, body.Type));
+                    condition = Expression.NotEqual(Expression.Convert(body, typeof(object)), Expression.Constant(null));
                     break;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(operation), operation, null);

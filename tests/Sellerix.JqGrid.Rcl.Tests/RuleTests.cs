@@ -17,12 +17,12 @@ public class RuleTests
         Special
     }
 
-    public record Item(string Name, int Count, string Note, Kind Kind = Kind.Plain);
+    public record Item(string Name, int Count, string Note, Kind Kind = Kind.Plain, int? Size = null);
 
     private static readonly IQueryable<Item> Items = new[]
     {
         new Item("apple", 1, null),
-        new Item("banana", 2, ""),
+        new Item("banana", 2, "", Size: 5),
         new Item("cherry", 3, "x")
     }.AsQueryable();
 
@@ -43,6 +43,8 @@ public class RuleTests
     [InlineData("Count", WhereOperation.GreaterOrEquals, "2", new[] { 2, 3 })]
     [InlineData("Note", WhereOperation.IsNull, "", new[] { 1 })]
     [InlineData("Note", WhereOperation.IsNotNull, "", new[] { 2, 3 })]
+    [InlineData("Count", WhereOperation.IsNull, "", new int[0])]
+    [InlineData("Size", WhereOperation.Equal, "5", new[] { 2 })]
     public void WhereAppliesEachOperation(string field, WhereOperation operation, string data, int[] expected)
     {
         Assert.Equal(expected, Counts(Items.Where(field, data, operation)));
