@@ -25,9 +25,9 @@ public static class JqWebGridExt
         // different keys, so their order does not matter. The result is wrapped in HtmlString and
         // is not HTML-encoded again.
         return new HtmlString(
-            RexepReplace(
-                RexepReplace(
-                    RexepReplace(JavaScriptConvert.SerializeObject(jqWebGrid.Columns), "dataInit"),
+            RegexReplace(
+                RegexReplace(
+                    RegexReplace(JavaScriptConvert.SerializeObject(jqWebGrid.Columns), "dataInit"),
                     "custom_value"),
                 "custom_element"));
     }
@@ -38,7 +38,7 @@ public static class JqWebGridExt
     /// <param name="serializeObject"></param>
     /// <param name="prefix"></param>
     /// <returns></returns>
-    private static string RexepReplace(string serializeObject, string prefix)
+    private static string RegexReplace(string serializeObject, string prefix)
     {
         // This only matches because JavaScriptConvert.SerializeObject leaves property names
         // unquoted; with quoted names the text would read "dataInit":"..." and nothing would be
@@ -46,9 +46,7 @@ public static class JqWebGridExt
         // one. Whitespace around the value is dropped. The key is matched wherever it occurs,
         // including inside nested searchoptions and editoptions.
         var regex = new Regex(prefix + ":\"\\s*(.+?)\\s*\"");
-        serializeObject =
-            regex.Replace(serializeObject, match => prefix + ":" + match.Groups[1].Value);
-        return serializeObject;
+        return regex.Replace(serializeObject, match => prefix + ":" + match.Groups[1].Value);
     }
 }
 
